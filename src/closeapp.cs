@@ -1,0 +1,28 @@
+using Parse;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+using Parse;
+
+/// <summary>
+/// Quits the application; the call has no effect in the editor.
+/// </summary>
+public class closeapp : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	public void closingapp(){
+
+		Application.Quit ();
+	}
+
+}

@@ -1,0 +1,173 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Parse;
+using UnityEngine.UI;
+
+/// <summary>
+/// Lists the speakers of the current event, with name, title, content and photo URL, as buttons.
+/// </summary>
+public class retrieveexpositor : MonoBehaviour {
+
+	public GameObject prefab;
+
+	public string eventoctual;
+
+	public Text titulo;
+	public Transform padre;
+	public GameObject[] titulos;
+
+	public GameObject[] botones;
+
+	public Text[] nombres;
+	public Text[] puntuaciones;
+
+	public string[] nombrescadena;
+	public string[] scorecadena;
+
+	public string[] minutos;
+
+	public string[] ids;
+
+	public GameObject loading;
+
+	public Texture[] texturas;
+
+	public Sprite doctor;
+
+	public string[] urlparsefile;
+
+	public string eventoquery;
+
+	public int indice;
+
+	public bool activado;
+
+
+	public	void reset(){
+		indice = 0;
+
+		eventoctual = PlayerPrefs.GetString ("evento");
+
+
+
+		GameObject[] objectswithtagP = GameObject.FindGameObjectsWithTag("boton_expositor");
+		for (var i = 0; i < objectswithtagP.Length; i++)
+		{
+			Destroy(objectswithtagP[i]);
+		}
+
+
+
+
+
+		recibiendo();
+
+	}
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	public void consultando(){
+
+
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		eventoquery = PlayerPrefs.GetString ("evento");
+		titulo.text = eventoctual;
+		if (activado == true) {
+			activado = false;
+			loading.SetActive (false);
+			construyendo ();
+		}
+	}
+
+	public void construyendo(){
+		for (int i = 0; i < indice; i++) {
+			GameObject newPrefab = Instantiate (prefab) as GameObject;
+			newPrefab.transform.parent = padre;
+			newPrefab.GetComponent<botoexpositor> ().nombre = nombrescadena [i];
+			newPrefab.GetComponent<botoexpositor> ().titulo = minutos [i];
+			newPrefab.GetComponent<botoexpositor> ().contenido = scorecadena [i];
+			newPrefab.GetComponent<botoexpositor> ().urlimagen = urlparsefile [i];
+			newPrefab.GetComponent<botoexpositor> ().objectid = ids [i];
+			// Called after every field is set, so llamada sees the full speaker data, including
+			// the image URL.
+			newPrefab.GetComponent<botoexpositor> ().llamada();
+
+		}
+	}
+
+	public void recibiendo(){
+
+		string evento = PlayerPrefs.GetString ("evento");
+
+		loading.SetActive (true);
+
+
+		indice = 0;
+
+
+		Debug.Log ("buscando");
+		// No limit or order is set, so the backend's default result count and order apply.
+		var query = from desc in ParseObject.GetQuery (eventoctual).WhereExists("nombre_expositor")
+
+
+			select desc;
+		query.FindAsync().ContinueWith (t => {
+			if (t.IsFaulted) {
+				Debug.Log ("no se ha podido consultar");		
+				activado = true;
+			} else {
+
+				Debug.Log ("si se ha podido consultar");
+
+				IEnumerable<ParseObject> objetos  = t.Result;
+				foreach (ParseObject k in objetos)
+				{
+
+					string resultadoevento =  k["nombre_expositor"].ToString();
+					string linkevento =  k["titulo_expositor"].ToString();
+					string nombreevento = k["contenido_expositor"].ToString();
+					// Every speaker must have an "imagencurriculo" file; a null file makes the Url
+					// read throw and stops loading.
+					ParseFile imagenp = k.Get<ParseFile>("imagencurriculo");
+
+					string idevento = k.ObjectId.ToString();
+
+					Debug.Log (nombreevento);
+					Debug.Log (resultadoevento);
+
+
+					Debug.Log ("registrado");
+
+					// The absolute URL is kept so that each button can download its photo later.
+					urlparsefile [indice] = imagenp.Url.AbsoluteUri;
+					nombrescadena[indice] = resultadoevento;
+					scorecadena[indice] = nombreevento;
+					minutos[indice] = linkevento;
+					ids [indice] = idevento;
+
+					indice++;
+
+				}
+
+
+				activado = true;
+			}
+		});
+
+
+	}
+
+	public void mostrar(int numero){
+		for (int l = 0; l < 4; l++) {
+			titulos [l].SetActive (false);
+		}
+		titulos [numero].SetActive (true);
+	}
+}
