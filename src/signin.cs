@@ -35,9 +35,9 @@ public class signin : MonoBehaviour {
 	void Start () {
 		ParseClient.Initialize (new ParseClient.Configuration {
 			
-			ApplicationId = "YOUR_PARSE_APPLICATION_ID",
-			WindowsKey = "YOUR_PARSE_WINDOWS_KEY",
-			Server = "https://parseapi.back4app.com"
+			ApplicationId = AplicacionId,
+			WindowsKey = NetKey,
+			Server = serverstring
 		});
 		
 	
