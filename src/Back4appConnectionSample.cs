@@ -29,9 +29,6 @@ public class Back4appConnectionSample : MonoBehaviour
     void Start()
     {
 
-        // Overwrites on every start whatever e-mail was stored at registration.
-        PlayerPrefs.SetString("email", "usuario@correo.example");
-
     }
 
     // Update is called once per frame
@@ -109,6 +106,23 @@ public class Back4appConnectionSample : MonoBehaviour
 
     public void consultaregistro2()
     {
+        var query = ParseObject.GetQuery("gamescore")
+                  .WhereEqualTo("email", PlayerPrefs.GetString("email"));
+
+        query.FindAsync().ContinueWith(t =>
+         {
+             if (t.IsFaulted)
+             {
+                 Debug.Log("no existe");
+             }
+             else
+             {
+                 foreach (var item in t.Result)
+                 {
+                     sincronizar2(item);
+                 }
+             }
+         });
     }
 
     /// <summary>

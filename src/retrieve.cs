@@ -37,8 +37,7 @@ public class retrieve : MonoBehaviour {
 	public float promedio;
 
 	/// <summary>
-	/// Sums and counts are never reset, so every rebuild adds onto earlier totals and the averages
-	/// drift across reloads.
+	/// Sums and counts of the rows just loaded; construyendo clears them first.
 	/// </summary>
 	public int sumatoriatotal;
 	public int sumatoriacardio;
@@ -134,6 +133,8 @@ public class retrieve : MonoBehaviour {
 	}
 
 	public void construyendo(){
+		sumatoriatotal = sumatoriacardio = sumatoriadoa = sumatorianeuro = sumatoriaole = sumatoriaurogyn = sumatoriaadministrador = 0;
+		indicecardio = indicedoa = indiceneuro = indiceole = indiceurogyn = indiceadministrador = 0;
 		for (int i = 0; i < indice; i++) {
 			GameObject newPrefab = Instantiate (prefab) as GameObject;
 			newPrefab.transform.parent = padre;

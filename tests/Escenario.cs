@@ -46,6 +46,21 @@ public abstract class Escenario
 		return ParseObject.GetQuery(clase).WhereEqualTo(campo, valor).FindAsync().Result.ToList();
 	}
 
+	/// A row's field, or null where the row has none.
+	protected static object Valor(ParseObject fila, string campo)
+	{
+		try { return fila[campo]; }
+		catch (KeyNotFoundException) { return null; }
+	}
+
+	protected static ParseObject Fila(string clase, params (string campo, object valor)[] campos)
+	{
+		var fila = new ParseObject(clase);
+		foreach (var c in campos) fila[c.campo] = c.valor;
+		fila.SaveAsync().Wait();
+		return fila;
+	}
+
 	/// Empties a class on the server (master key), so a list shows only the rows a test makes.
 	protected static void Vaciar(string clase)
 	{
