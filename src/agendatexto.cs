@@ -55,8 +55,8 @@ public class agendatexto : MonoBehaviour {
 
 	
 
-			// Always looks the id up in the "evento1" class, not in the current event's class.
-			ParseQuery<ParseObject> query = ParseObject.GetQuery ("evento1");
+			// The row lives in the current event's class, where agendaupload saved it.
+			ParseQuery<ParseObject> query = ParseObject.GetQuery (PlayerPrefs.GetString ("evento"));
 			query.GetAsync (objectid).ContinueWith (t => {
 			if(t.IsFaulted){
 
@@ -64,10 +64,10 @@ public class agendatexto : MonoBehaviour {
 			}else{
 
 					ParseObject post = t.Result;
-					// The status is checked right after DeleteAsync starts, usually before it has
-					// finished, so the success branch runs without waiting for the result.
+					// Waits for the delete to finish before reading its status.
 					var saveTask = post.DeleteAsync ();
-					 
+					while (!saveTask.IsCompleted) {
+					}
 
 					if (saveTask.IsFaulted || saveTask.IsCanceled) {
 						foreach (var e in saveTask.Exception.InnerExceptions) {

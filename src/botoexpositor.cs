@@ -126,9 +126,11 @@ public class botoexpositor : MonoBehaviour
 
                 ParseObject obj = t.Result;
 
-                // The delete task is checked right away without waiting, so it usually reads as
-                // neither failed nor cancelled.
+                // Waits for the delete to finish before reading its status.
                 var deleteTask = obj.DeleteAsync();
+                while (!deleteTask.IsCompleted)
+                {
+                }
 
                 if (deleteTask.IsFaulted || deleteTask.IsCanceled)
                 {

@@ -200,10 +200,10 @@ public class eventoupload : MonoBehaviour {
 
 			texto.text = "nuevo evento guardado";
 			presionado = false;
-			// After a successful save the app goes to screen 0 and the list in retrieve is rebuilt
-			// so the new event appears.
+			// After a successful save the app goes to screen 0 and the event list is rebuilt so the
+			// new event appears.
 			canvascontrolador.GetComponent<canvascontroller> ().changuescreen (0);
-			recibiendo.GetComponent<retrieve>().reset();
+			recibiendo.GetComponent<retrieveeventos>().reset();
 			reset();
 
 
