@@ -65,6 +65,7 @@ public class botoexpositor : MonoBehaviour
 
     public void llamada()
     {
+        StartCoroutine(cargarimagen());
     }
 
     public IEnumerator cargarimagen()
@@ -94,7 +95,7 @@ public class botoexpositor : MonoBehaviour
     {
         GameObject.FindGameObjectWithTag("canvascontroller").GetComponent<canvascontroller>().canvas[pantallaabrir].GetComponent<detalles>().nombre = nombre;
         GameObject.FindGameObjectWithTag("canvascontroller").GetComponent<canvascontroller>().canvas[pantallaabrir].GetComponent<detalles>().titulo = titulo;
-        GameObject.FindGameObjectWithTag("canvascontroller").GetComponent<canvascontroller>().canvas[pantallaabrir].GetComponent<detalles>().detallesdoctor = infodoctor.text;
+        GameObject.FindGameObjectWithTag("canvascontroller").GetComponent<canvascontroller>().canvas[pantallaabrir].GetComponent<detalles>().detallesdoctor = contenido;
         GameObject.FindGameObjectWithTag("canvascontroller").GetComponent<canvascontroller>().canvas[pantallaabrir].GetComponent<detalles>().urlimagen = urlimagen;
 
        // Hands over the already loaded sprite so details can show it without downloading again.

@@ -32,6 +32,7 @@ public class photo : MonoBehaviour {
     public string path;
 	public string eventoquery;
 	void Start () {
+		webCamTexture = new WebCamTexture ();
 	}
 
 
