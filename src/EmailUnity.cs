@@ -104,7 +104,6 @@ public class EmailUnity : MonoBehaviour
     // The main function to send the email
     private void SendEmailF()
     {
-        // The SmtpClient and SmtpPort fields are not read here; host and port are fixed below.
         MailMessage mail = new MailMessage();
 
 
@@ -121,8 +120,8 @@ public class EmailUnity : MonoBehaviour
         // take the user's suggestion for the message
         mail.Body = bodymail.text;
 
-        SmtpClient smtpServer = new SmtpClient("smtp.gmail.com");
-        smtpServer.Port = 587;
+        SmtpClient smtpServer = new SmtpClient(SmtpClient);
+        smtpServer.Port = SmtpPort;
 
         // This is who has access to the email account
         smtpServer.Credentials = new NetworkCredential(SenderEmail, SenderPassword) as ICredentialsByHost;
