@@ -161,7 +161,7 @@ public class SincronizacionTests : Escenario
 	public void PuntajeSincronizaLosCuatroPuntajesEnLaFila()
 	{
 		var email = Unico("todos") + "@correo.example";
-		Fila("gamescore", ("email", email), ("playerName", "Ana"));
+		Fila("gamescore", ("email", email), ("playerName", "Ana"), ("grupo", "DOA"));
 		for (int i = 1; i <= 4; i++) PlayerPrefs.SetInt("trivia" + i + "viforcoins", i * 10);
 		var c = Conexion(email);
 		var p = Nuevo<puntaje>();

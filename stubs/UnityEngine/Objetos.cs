@@ -198,7 +198,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
+		public static void Log(object message) { Console.Error.WriteLine(message); }
 	}
 
 	/// Kept in memory, for the life of the process.
