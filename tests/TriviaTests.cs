@@ -243,6 +243,10 @@ public class RankingTests : Escenario
 		Cargar(grupo);
 		Assert.Equal(3, grupo.indice);
 		Assert.Equal(new[] { "Leo", "Ana", "Luis" }, grupo.nombrescadena.Take(3));
+
+		r.titulos = new[] { Pantalla(true), Pantalla(), Pantalla(), Pantalla() };
+		r.mostrar(2);
+		Assert.Equal(new[] { false, false, true, false }, r.titulos.Select(t => t.activeSelf));
 	}
 }
 
