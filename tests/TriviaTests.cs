@@ -147,14 +147,18 @@ public class SincronizacionTests : Escenario
 	{
 		var email = Unico("mia") + "@correo.example";
 		var otro = Unico("otro") + "@correo.example";
-		var mia = Fila("gamescore", ("email", email), ("playerName", "Ana"));
-		var ajena = Fila("gamescore", ("email", otro), ("playerName", "Luis"));
+		Fila("gamescore", ("email", email), ("playerName", "Ana"));
+		Fila("gamescore", ("email", otro), ("playerName", "Luis"));
 		var c = Conexion(email);
 		Assert.Equal(email, PlayerPrefs.GetString("email"));
 		c.consultaregistro("trivia3", 25);
 		Esperar(() => Valor(Filas("gamescore", "email", email).Single(), "trivia3") != null);
 		Assert.Equal(25L, Filas("gamescore", "email", email).Single()["trivia3"]);
 		Assert.Null(Valor(Filas("gamescore", "email", otro).Single(), "trivia3"));
+
+		Vaciar("GameSocre");
+		c.sincronizando();
+		Esperar(() => Filas("GameSocre", "playerName", "jugador prueba").Count == 1);
 	}
 
 	[Fact]
