@@ -17,6 +17,8 @@ public abstract class Escenario
 
 	protected Escenario()
 	{
+		// Some scripts busy-wait on pool threads for a save; enough threads keep the backend's answers flowing.
+		System.Threading.ThreadPool.SetMinThreads(32, 32);
 		Environment.SetEnvironmentVariable("PARSE_SERVER_URL", Servidor);
 		Escena.Nueva();
 		PlayerPrefs.DeleteAll();
