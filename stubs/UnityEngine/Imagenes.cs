@@ -11,8 +11,8 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public virtual int width { get; protected set; }
-		public virtual int height { get; protected set; }
+		public int width { get; protected set; }
+		public int height { get; protected set; }
 	}
 
 	public class Texture2D : Texture
@@ -86,15 +86,14 @@ namespace UnityEngine
 		public WWW(string url) { descarga = Task.Run(() => http.GetByteArrayAsync(url)); }
 
 		public bool isDone { get { return descarga.IsCompleted; } }
-		public string error { get { return descarga.IsFaulted ? descarga.Exception.InnerException.Message : null; } }
-		public byte[] bytes { get { return descarga.IsCompletedSuccessfully ? descarga.Result : new byte[0]; } }
 
+		/// The downloaded image; a failed download leaves a blank 2x2 texture.
 		public Texture2D texture
 		{
 			get
 			{
 				var t = new Texture2D(2, 2);
-				t.LoadImage(bytes);
+				if (descarga.IsCompletedSuccessfully) t.LoadImage(descarga.Result);
 				return t;
 			}
 		}

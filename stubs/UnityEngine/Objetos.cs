@@ -63,9 +63,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			GameObject g = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (obj is Component c && !(c is Transform)) { g.componentes.Remove(c); return; }
-			if (g == null) return;
+			var g = (GameObject)obj;
 			g.destruido = true;
 			Escena.Quitar(g);
 			g.transform.parent = null;
@@ -103,7 +101,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			lock (componentes) return componentes.OfType<T>().FirstOrDefault();
+			return componentes.OfType<T>().FirstOrDefault();
 		}
 
 		internal IEnumerable<Component> Componentes() { return componentes.ToList(); }
