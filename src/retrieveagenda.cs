@@ -120,10 +120,10 @@ public class retrieveagenda : MonoBehaviour {
 				minutos [i] = "09";
 				}
 
-			// Hours above 12 are shown in 12-hour form, e.g. 14 and 05 give "2:05 pm"; 12 itself
-			// is shown as am.
-			if (int.Parse (scorecadena [i]) > 12) {
-				int w = int.Parse (scorecadena [i]) - 12;
+			// Noon and later are shown in 12-hour form, e.g. 14 and 05 give "2:05 pm", 12 gives
+			// "12:05 pm".
+			if (int.Parse (scorecadena [i]) >= 12) {
+				int w = (int.Parse (scorecadena [i]) + 11) % 12 + 1;
 					newPrefab.GetComponent<agendatexto> ().strin2 = w + ":" + minutos [i] + " pm";
 					newPrefab.GetComponent<agendatexto> ().strin1 = nombrescadena [i];
 					newPrefab.GetComponent<agendatexto> ().objectid = ids [i];
@@ -149,7 +149,7 @@ public class retrieveagenda : MonoBehaviour {
 		Debug.Log ("buscando");
 		// The class queried is the event name itself, so each event keeps its agenda in its own
 		// class.
-		var query = from desc in ParseObject.GetQuery (eventoctual).WhereExists("hora_agenda").OrderBy("hora_agenda").ThenBy("hora_agenda").Limit (10)
+		var query = from desc in ParseObject.GetQuery (eventoctual).WhereExists("hora_agenda").OrderBy("hora_agenda").ThenBy("min_agenda").Limit (10)
 
 
 		

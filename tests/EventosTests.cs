@@ -129,20 +129,20 @@ public class EventosTests : Escenario
 		Assert.Equal("el titulo del bloque no puede estar vacio.", a.texto.text);
 
 		Func<agendatexto[]> filas = () => GameObject.FindGameObjectsWithTag("boton_agenda").Select(g => g.GetComponent<agendatexto>()).ToArray();
-		foreach (var (hora, minuto, titulo) in new[] { (14, 5, "Apertura"), (9, 30, "Registro") })
+		foreach (var (hora, minuto, titulo) in new[] { (14, 5, "Apertura"), (9, 30, "Registro"), (9, 5, "Cafe"), (12, 15, "Almuerzo") })
 		{
 			a.hora = hora; a.minuto = minuto; a.nombredelbloque.text = titulo;
 			a.callupload();
 			Esperar(() => !a.presionado && filas().Length > 0 && filas().Any(f => f.strin1 == titulo));
 		}
-		Assert.Equal(new[] { "Registro", "Apertura" }, filas().Select(f => f.strin1));
-		Assert.Equal(new[] { "9 :30 am", "2:05 pm" }, filas().Select(f => f.strin2));
+		Assert.Equal(new[] { "Cafe", "Registro", "Almuerzo", "Apertura" }, filas().Select(f => f.strin1));
+		Assert.Equal(new[] { "9 :05 am", "9 :30 am", "12:15 pm", "2:05 pm" }, filas().Select(f => f.strin2));
 		Assert.True(a.canvascontrolador.GetComponent<canvascontroller>().canvas[2].activeSelf);
 
 		filas()[0].borrando();
-		Esperar(() => filas().Length == 1);
-		Assert.Equal("Apertura", filas()[0].strin1);
-		Assert.Single(ParseObject.GetQuery(PlayerPrefs.GetString("evento")).FindAsync().Result);
+		Esperar(() => filas().Length == 3);
+		Assert.Equal("Registro", filas()[0].strin1);
+		Assert.Equal(3, ParseObject.GetQuery(PlayerPrefs.GetString("evento")).FindAsync().Result.Count());
 	}
 
 	[Fact]
