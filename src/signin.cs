@@ -262,6 +262,7 @@ public class signin : MonoBehaviour {
 		// give values to the object
 		gameScore["playerName"] = PlayerPrefs.GetString("user");
 		gameScore["email"] = PlayerPrefs.GetString("email");
+		gameScore["grupo"] = PlayerPrefs.GetString("grupo");
 		gameScore["trivia1"] = PlayerPrefs.GetInt("trivia1viforcoins");
 		
 		// send it to the remote database
@@ -298,6 +299,7 @@ public class signin : MonoBehaviour {
 		// give values to the object
 		gameScore["playerName"] = PlayerPrefs.GetString("user");
 		gameScore["email"] = PlayerPrefs.GetString("email");
+		gameScore["grupo"] = PlayerPrefs.GetString("grupo");
 		gameScore["trivia2"] = PlayerPrefs.GetInt("trivia2viforcoins");
 		
 		// send it to the remote database
@@ -435,6 +437,7 @@ public class signin : MonoBehaviour {
 		// give values to the object
 		gameScore["playerName"] = PlayerPrefs.GetString("user");
 		gameScore["email"] = PlayerPrefs.GetString("email");
+		gameScore["grupo"] = PlayerPrefs.GetString("grupo");
 		gameScore["trivia3"] = PlayerPrefs.GetInt("trivia3viforcoins");
 		
 		// send it to the remote database
@@ -471,6 +474,7 @@ public class signin : MonoBehaviour {
 		// give values to the object
 		gameScore["playerName"] = PlayerPrefs.GetString("user");
 		gameScore["email"] = PlayerPrefs.GetString("email");
+		gameScore["grupo"] = PlayerPrefs.GetString("grupo");
 		gameScore["trivia4"] = PlayerPrefs.GetInt("trivia4viforcoins");
 		
 		// send it to the remote database

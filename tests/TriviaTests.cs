@@ -116,6 +116,7 @@ public class SincronizacionTests : Escenario
 		var email = Unico("todo") + "@correo.example";
 		PlayerPrefs.SetString("user", "Ana Perez");
 		PlayerPrefs.SetString("email", email);
+		PlayerPrefs.SetString("grupo", "NEURO");
 		PlayerPrefs.SetInt("trivia1viforcoins", 0);
 		PlayerPrefs.SetInt("trivia2viforcoins", 40);
 		var s = Nuevo<signin>();
@@ -126,6 +127,7 @@ public class SincronizacionTests : Escenario
 		Esperar(() => PlayerPrefs.GetInt("trivia2save") == 1);
 		var fila = Filas("gamescore", "email", email).Single();
 		Assert.Equal(40L, fila["trivia2"]);
+		Assert.Equal("NEURO", fila["grupo"]);
 		Assert.Null(Valor(fila, "trivia1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("trivia1save"));
 	}
