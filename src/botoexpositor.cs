@@ -51,13 +51,14 @@ public class botoexpositor : MonoBehaviour
         nombretexto.text = nombre;
         titulotexto.text = titulo;
 
-        // borrado is raised by the Parse callback thread; the spinner is hidden here on the main
+        // borrado is raised by the Parse callback thread; the list is reloaded here on the main
         // thread.
         if (borrado)
         {
             borrado = false;
             // Relies on canvas index 4 holding the speaker list.
             GameObject.FindGameObjectWithTag("canvascontroller").GetComponent<canvascontroller>().canvas[4].GetComponent<retrieveexpositor>().loading.SetActive(false);
+            GameObject.FindGameObjectWithTag("canvascontroller").GetComponent<canvascontroller>().canvas[4].GetComponent<retrieveexpositor>().reset();
         }
 
       

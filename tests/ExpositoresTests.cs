@@ -138,8 +138,6 @@ public class ExpositoresTests : Escenario
 		Escena.Frame();
 		fila = Filas().Single(f => f.nombre == "Dra. Soto");
 		fila.borrando();
-		Esperar(() => !lista.loading.activeSelf);
-		lista.reset();
 		Esperar(() => Filas().Length == 1);
 		Assert.Equal("Dr. Ruiz", Filas()[0].nombre);
 	}
