@@ -131,7 +131,6 @@ public class BASEDEDATOS : MonoBehaviour
             BOTON2.image.sprite = normal;
             BOTON3.image.sprite = normal;
             BOTON4.image.sprite = normal;
-            // Tapping again during the delay queues another Reset and may skip a question.
             PlayerPrefs.SetInt(tipo +"contador", PlayerPrefs.GetInt(tipo +"contador") + 1);
         }
         else
@@ -205,6 +204,8 @@ public class BASEDEDATOS : MonoBehaviour
 
     public void seleecion1()
     {
+        // A tap while the answer is still shown is ignored, so it neither scores nor advances twice.
+        if (IsInvoking("Reset")) return;
 
 
         if ("A" == opcionCorrecta[PlayerPrefs.GetInt(tipo +"contador")])
@@ -236,6 +237,7 @@ public class BASEDEDATOS : MonoBehaviour
 
     public void seleecion2()
     {
+        if (IsInvoking("Reset")) return;
 
 
         if ("B" == opcionCorrecta[PlayerPrefs.GetInt(tipo +"contador")])
@@ -262,6 +264,7 @@ public class BASEDEDATOS : MonoBehaviour
 
     public void seleecion3()
     {
+        if (IsInvoking("Reset")) return;
 
 
         if ("C" == opcionCorrecta[PlayerPrefs.GetInt(tipo +"contador")])
@@ -286,6 +289,7 @@ public class BASEDEDATOS : MonoBehaviour
 
     public void seleecion4()
     {
+        if (IsInvoking("Reset")) return;
 
         if ("D" == opcionCorrecta[PlayerPrefs.GetInt(tipo +"contador")])
         {

@@ -88,6 +88,7 @@ public class TriviaTests : Escenario
 		Assert.Equal("¿Uno?", q.TextoPregunta.text);
 
 		q.seleecion3();
+		q.seleecion3();
 		Assert.Same(q.CORRECTOsprt, q.BOTON3.image.sprite);
 		Escena.Esperar(0.6f);
 		Assert.Equal("¿Dos?", q.TextoPregunta.text);

@@ -94,6 +94,8 @@ namespace UnityEngine
 
 		internal static void Programar(MonoBehaviour b, string metodo, float segundos) { invocaciones.Add((b, metodo, tiempo + segundos)); }
 
+		internal static bool Programado(MonoBehaviour b, string metodo) { return invocaciones.Any(i => i.dueno == b && i.metodo == metodo); }
+
 		internal static Coroutine IniciarRutina(MonoBehaviour b, IEnumerator rutina)
 		{
 			var r = new Coroutine { rutina = rutina, dueno = b };

@@ -173,6 +173,8 @@ namespace UnityEngine
 			Escena.Programar(this, methodName, time);
 		}
 
+		public bool IsInvoking(string methodName) { return Escena.Programado(this, methodName); }
+
 		public static void print(object message) { Debug.Log(message); }
 	}
 
