@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Parse;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 public class signin : MonoBehaviour {
 
@@ -343,6 +344,7 @@ public class signin : MonoBehaviour {
 		
 		var query = ParseObject.GetQuery("gamescore").WhereEqualTo("email",PlayerPrefs.GetString("email"));
 		
+		// The continuation runs on the main thread, which the text and Update's fields belong to.
 		query.FindAsync().ContinueWith(t =>
 		                               
 		                               {
@@ -374,7 +376,7 @@ public class signin : MonoBehaviour {
 				}
 			}
 			
-		});
+		}, TaskScheduler.FromCurrentSynchronizationContext());
 		
 		
 		

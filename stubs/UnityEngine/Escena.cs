@@ -1,7 +1,8 @@
 // Stand-in for Unity's player loop: the frame driver that the example and the tests call to play
-// the scene. Start runs once, then Update each frame, on the behaviours of active objects; then due
-// Invokes (on simulated time) and coroutines. An exception thrown by a script is logged and the frame
-// goes on.
+// the scene. Start runs once, then Update each frame, on the behaviours of active objects; then what
+// was posted to the main thread's SynchronizationContext, due Invokes (on simulated time) and
+// coroutines. An exception thrown by a script is logged and the frame goes on. The thread that plays
+// the frames is the main thread.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +21,22 @@ namespace UnityEngine
 		static readonly List<Coroutine> rutinas = new List<Coroutine>();
 		static readonly List<(MonoBehaviour dueno, string metodo, float cuando)> invocaciones = new List<(MonoBehaviour, string, float)>();
 		static int frame;
+		static Thread principal;
+		static readonly ContextoPrincipal contexto = new ContextoPrincipal();
+
+		/// As Unity's: a task continuation scheduled on it runs on the main thread, in the next frame.
+		sealed class ContextoPrincipal : SynchronizationContext
+		{
+			internal readonly System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)> cola = new System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)>();
+			public override void Post(SendOrPostCallback d, object state) { cola.Enqueue((d, state)); }
+		}
+
+		/// As in Unity, the members that call it throw off the main thread.
+		internal static void SoloHiloPrincipal(string miembro)
+		{
+			if (principal != null && Thread.CurrentThread != principal)
+				throw new InvalidOperationException(miembro + " can only be called from the main thread.");
+		}
 		public static float tiempo { get; private set; }
 
 		internal static void Agregar(GameObject g) { lock (objetos) objetos.Add(g); }
@@ -41,11 +58,15 @@ namespace UnityEngine
 			lock (objetos) objetos.Clear();
 			rutinas.Clear();
 			invocaciones.Clear();
+			contexto.cola.Clear();
+			principal = null;
 		}
 
 		public static void Frame()
 		{
 			frame++;
+			principal = Thread.CurrentThread;
+			SynchronizationContext.SetSynchronizationContext(contexto);
 			var activos = Objetos().Where(g => g.activeInHierarchy).SelectMany(g => g.Componentes()).OfType<MonoBehaviour>().ToList();
 			foreach (var b in activos.Where(b => !b.iniciado))
 			{
@@ -54,6 +75,7 @@ namespace UnityEngine
 			}
 			foreach (var b in activos.Where(b => b.enabled && !b.gameObject.destruido))
 				Llamar(b, "Update");
+			while (contexto.cola.TryDequeue(out var p)) p.Item1(p.Item2);
 			tiempo += duracionFrame;
 			foreach (var i in invocaciones.Where(i => i.cuando <= tiempo).ToList())
 			{

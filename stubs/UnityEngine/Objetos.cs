@@ -89,7 +89,7 @@ namespace UnityEngine
 		public bool activeSelf { get { return activo; } }
 		public bool activeInHierarchy { get { return activo && !destruido && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
-		public void SetActive(bool value) { activo = value; }
+		public void SetActive(bool value) { Escena.SoloHiloPrincipal("SetActive"); activo = value; }
 
 		public T AddComponent<T>() where T : Component, new()
 		{

@@ -1,7 +1,11 @@
 // Stand-in for Unity's UI components: only the members the scripts call.
 namespace UnityEngine.UI
 {
-	public class Text : Behaviour { public string text = ""; }
+	public class Text : Behaviour
+	{
+		string valor = "";
+		public string text { get { return valor; } set { Escena.SoloHiloPrincipal("Text.text"); valor = value; } }
+	}
 
 	public class InputField : Behaviour { public string text = ""; }
 
