@@ -351,7 +351,7 @@ public class signin : MonoBehaviour {
 			if (t.IsFaulted) 
 			{
 				Debug.Log ("no se ha podido consultar");
-				texto.text = string.Empty;
+				texto.text = "no se ha podido sincronizar por favor verifique su conexion a internet e intentelo nuevamente";
 				
 			} else
 			{
