@@ -97,8 +97,14 @@ public class retrieve : MonoBehaviour {
 
 		// Only runs once the previous results are in, so a query is never started while another is
 		// pending.
-		if (activado == true) {
-			activado = false;
+		if (rpt == false) {
+			rpt = true;
+			// The old rows go first, as in reset, so a reload does not list them twice.
+			GameObject[] objectswithtagP = GameObject.FindGameObjectsWithTag("boton_evento");
+			for (var i = 0; i < objectswithtagP.Length; i++)
+			{
+				Destroy(objectswithtagP[i]);
+			}
 	
 
 			// Requires nombres, puntuaciones and both string arrays to hold at least 10 entries.
@@ -125,7 +131,7 @@ public class retrieve : MonoBehaviour {
 		if (activado == true) {
 			loading.SetActive (false);
 			activado = false;
-			// Clearing rpt here allows reset again only after construyendo has run.
+			// Clearing rpt here allows reset or llamada again only after construyendo has run.
 			rpt = false;
 			construyendo ();
 		}
@@ -135,6 +141,7 @@ public class retrieve : MonoBehaviour {
 	public void construyendo(){
 		sumatoriatotal = sumatoriacardio = sumatoriadoa = sumatorianeuro = sumatoriaole = sumatoriaurogyn = sumatoriaadministrador = 0;
 		indicecardio = indicedoa = indiceneuro = indiceole = indiceurogyn = indiceadministrador = 0;
+		promedio = promediocardio = promediodoa = promediocneuro = promedioole = promediourogyn = promedioadministrador = 0;
 		for (int i = 0; i < indice; i++) {
 			GameObject newPrefab = Instantiate (prefab) as GameObject;
 			newPrefab.transform.parent = padre;
@@ -171,8 +178,7 @@ public class retrieve : MonoBehaviour {
 
 
 		if (indicecardio > 0) {
-			// Integer division, e.g. 17 over 2 players gives 8; a group with no players keeps its
-			// previous average.
+			// Integer division, e.g. 17 over 2 players gives 8; a group with no players shows 0.
 			promediocardio = sumatoriacardio / indicecardio;
 		}
 
@@ -203,8 +209,9 @@ public class retrieve : MonoBehaviour {
 
 
 		Debug.Log ("buscando");
-		// Sorted highest score first; rows without the trivia column are skipped.
-		var query = from desc in ParseObject.GetQuery ("gamescore").WhereExists(nombretrivia).OrderByDescending (nombretrivia)
+		// Sorted highest score first, as many as the arrays hold; rows without the trivia column are
+		// skipped.
+		var query = from desc in ParseObject.GetQuery ("gamescore").WhereExists(nombretrivia).OrderByDescending (nombretrivia).Limit (nombrescadena.Length)
 
 
 		
@@ -221,7 +228,8 @@ public class retrieve : MonoBehaviour {
 					{
 					string resultadoevento =  k["playerName"].ToString();
 					string nombreevento = k[nombretrivia].ToString();
-					string linkevento =  k["grupo"].ToString();
+					// A row without grupo counts only toward the total.
+					string linkevento =  k.ContainsKey("grupo") ? k["grupo"].ToString() : string.Empty;
 				
 
 					Debug.Log (resultadoevento);
@@ -254,7 +262,7 @@ public class retrieve : MonoBehaviour {
 
 		Debug.Log ("buscando");
 		// Same as recibiendo, but limited to rows whose grupo equals this component's grupo.
-		var query = from desc in ParseObject.GetQuery ("gamescore").WhereExists(nombretrivia).WhereEqualTo("grupo", grupo).OrderByDescending (nombretrivia)
+		var query = from desc in ParseObject.GetQuery ("gamescore").WhereExists(nombretrivia).WhereEqualTo("grupo", grupo).OrderByDescending (nombretrivia).Limit (nombrescadena.Length)
 
 
 		

@@ -250,6 +250,17 @@ public class RankingTests : Escenario
 		Cargar(grupo);
 		Assert.Equal(3, grupo.indice);
 		Assert.Equal(new[] { "Leo", "Ana", "Luis" }, grupo.nombrescadena.Take(3));
+		grupo.nombrescadena = new string[2]; grupo.scorecadena = new string[2]; grupo.grupocadena = new string[2];
+		Cargar(grupo);
+		Assert.Equal(new[] { "Leo", "Ana" }, grupo.nombrescadena);
+
+		Fila("gamescore", ("playerName", "Sol"), ("trivia2", 4));
+		r.nombres = r.puntuaciones = Enumerable.Range(0, 10).Select(i => Nuevo<Text>()).ToArray();
+		r.llamada("trivia2");
+		Esperar(() => !r.rpt);
+		Assert.Equal(new[] { "Sol 4" }, Botones());
+		Assert.Equal("0", g.doatxt.text);
+		Assert.Equal(4f, r.promedio);
 
 		r.titulos = new[] { Pantalla(true), Pantalla(), Pantalla(), Pantalla() };
 		r.mostrar(2);

@@ -25,6 +25,8 @@ namespace Parse
 			set { lock (datos) { datos[key] = value; cambiados.Add(key); } }
 		}
 
+		public bool ContainsKey(string key) { lock (datos) return datos.ContainsKey(key); }
+
 		public T Get<T>(string key)
 		{
 			object v = this[key];
