@@ -18,21 +18,19 @@ public class inicializador : MonoBehaviour {
 			PlayerPrefs.SetInt ("trivia1viforcoins", 0);
 		}
 
-		// The checks for 2 to 4 test the flag key, which was just set, so those coin keys are
-		// never seeded here.
-		if (PlayerPrefs.HasKey ("trivia2")) {
+		if (PlayerPrefs.HasKey ("trivia2viforcoins")) {
 
 		} else {
 			PlayerPrefs.SetInt ("trivia2viforcoins",0);
 		}
 
-		if (PlayerPrefs.HasKey ("trivia3")) {
+		if (PlayerPrefs.HasKey ("trivia3viforcoins")) {
 
 		} else {
 			PlayerPrefs.SetInt ("trivia3viforcoins",0);
 		}
 
-		if (PlayerPrefs.HasKey ("trivia4")) {
+		if (PlayerPrefs.HasKey ("trivia4viforcoins")) {
 
 		} else {
 			PlayerPrefs.SetInt ("trivia4viforcoins",0);
