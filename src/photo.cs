@@ -221,8 +221,8 @@ public class photo : MonoBehaviour {
 
 
 	/// <summary>
-	/// The count is written by a background continuation, so the check below reads the count from
-	/// an earlier call, not this one.
+	/// The count is written by a continuation in a later frame, on the main thread where the error
+	/// text can be shown, so the check below reads the count from an earlier call, not this one.
 	/// </summary>
 	public void revisar() {
 		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria","evento").WhereEqualTo("tipo","superior");;
@@ -235,7 +235,7 @@ public class photo : MonoBehaviour {
 					count = t.Result;
 				}
 				
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext());
 		// Five or more items in the category blocks the upload unless pro is set.
 		if (count >= 5) {
 			if (pro == false) {

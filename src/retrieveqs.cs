@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Parse;
 using UnityEngine.UI;
+using System.Threading.Tasks;
 
 /// <summary>
 /// Lists the questions sent to panelists, newest first, as buttons under padre.
@@ -61,8 +62,8 @@ public class retrieveqs : MonoBehaviour {
 	void Update () {
 		eventoquery = PlayerPrefs.GetString ("evento");
 
-		// activado is set from the Parse callback thread, and the objects are built here on the
-		// main thread because Unity objects can only be created there.
+		// activado is set by the query's continuation, and the objects are built here on the main
+		// thread because Unity objects can only be created there.
 		if (activado == true) {
 			loading.SetActive (false);
 			activado = false;
@@ -88,12 +89,13 @@ public class retrieveqs : MonoBehaviour {
 
 
 		Debug.Log ("buscando");
-		var query = from desc in ParseObject.GetQuery ("D683rYqkkD").WhereExists("pregunta_pregunta").OrderByDescending ("createdAt")
+		var query = from desc in ParseObject.GetQuery ("D683rYqkkD").WhereExists("pregunta_pregunta").OrderByDescending ("createdAt").Limit (nombrescadena.Length)
 
 
 		
 			select desc;
-		// indice is not reset here, so the caller must set it to 0 first, as reset does.
+		// indice is not reset here, so the caller must set it to 0 first, as reset does. The
+		// continuation runs on the main thread, where the loading overlay can be hidden.
 		query.FindAsync().ContinueWith (t => {
 			if (t.IsFaulted) {
 				Debug.Log ("no se ha podido consultar");		
@@ -112,8 +114,8 @@ public class retrieveqs : MonoBehaviour {
 					string linkevento =  k["codigo_pregunta"].ToString();
 			
 
-					// The arrays have a fixed size set in the inspector, so more results than
-					// their length throw inside the callback.
+					// The arrays have a fixed size set in the inspector; the query asks for no more
+					// rows than they hold, the newest.
 					nombrescadena[indice] = resultadoevento;
 					scorecadena[indice] = nombreevento;
 					urldescargas[indice] = linkevento;
@@ -127,7 +129,7 @@ public class retrieveqs : MonoBehaviour {
 				// built.
 				activado = true;
 				}
-		});
+		}, TaskScheduler.FromCurrentSynchronizationContext());
 
 
 	}

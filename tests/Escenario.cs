@@ -27,6 +27,13 @@ public abstract class Escenario
 		ParseClient.Initialize(new ParseClient.Configuration { ApplicationId = Aplicacion, Server = Servidor });
 	}
 
+	/// No backend answers: the client is pointed at a closed port.
+	protected static void SinRed()
+	{
+		Environment.SetEnvironmentVariable("PARSE_SERVER_URL", "http://127.0.0.1:9/parse");
+		ParseClient.Initialize(new ParseClient.Configuration { ApplicationId = Aplicacion, Server = Servidor });
+	}
+
 	protected static T Nuevo<T>() where T : Component, new() { return new GameObject(typeof(T).Name).AddComponent<T>(); }
 
 	protected static InputField Campo(string texto) { var c = Nuevo<InputField>(); c.text = texto; return c; }

@@ -174,6 +174,14 @@ public class EventosTests : Escenario
 		Esperar(() => Listados().Length == 2);
 		Escena.Frame();
 		Assert.Equal(new[] { "¿Segunda? Ana Perez", "¿Primera? Ana Perez" }, Listados().Select(b => b.textoboton.text + " " + b.textonombre.text));
+
+		lista.nombrescadena = new string[1]; lista.scorecadena = new string[1]; lista.urldescargas = new string[1];
+		lista.reset();
+		Esperar(() => Listados().Length == 1);
+		Assert.Equal("¿Segunda?", Listados()[0].texto);
+		SinRed();
+		lista.reset();
+		Esperar(() => !lista.loading.activeSelf);
 	}
 
 	[Fact]

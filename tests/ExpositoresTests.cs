@@ -155,6 +155,9 @@ public class ExpositoresTests : Escenario
 		Assert.Equal("has alcanzado el limite de prendas para esta categoria, descarga la version pro para usar la aplicacion sin limites", p.texto.text);
 		Assert.Empty(ParseObject.GetQuery(PlayerPrefs.GetString("evento")).FindAsync().Result);
 		Assert.False(p.pro);
+		SinRed();
+		p.revisar();
+		Esperar(() => p.texto.text == "ha ocurrido un error, revise su conexion a internet");
 
 		p.repeat();
 		Assert.True(((WebCamTexture)typeof(photo).GetField("webCamTexture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p)).isPlaying);
