@@ -108,14 +108,16 @@ public class eventoupload : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Changing the month leaves dia as it is, so day 31 can remain set after switching to a
-	/// shorter month.
+	/// Changing the month keeps dia, brought down to the new month's last day where it is past it.
 	/// </summary>
 	public void plusmes(){
 		if (mes == 12) {
 			mes = 1;
 		} else {
 			mes++;
+		}
+		if (dia > lista[mes-1]) {
+			dia = lista[mes-1];
 		}
 	}
 
@@ -124,6 +126,9 @@ public class eventoupload : MonoBehaviour {
 			mes = 12;
 		} else {
 			mes--;
+		}
+		if (dia > lista[mes-1]) {
+			dia = lista[mes-1];
 		}
 	}
 
@@ -162,7 +167,7 @@ public class eventoupload : MonoBehaviour {
 	IEnumerator uploadingobject(){
 
 		// Built as month/day/year, e.g. mes=3, dia=7, ano=2019 gives "3/7/2019 00:00:00";
-		// DateTime.Parse reads it with the current culture.
+		// DateTime.Parse reads it month first, with the invariant culture, whatever the device's.
 		string fecha = mes.ToString () + "/" + dia.ToString () + "/" + ano.ToString() + " 00:00:00";
 
 
@@ -172,7 +177,7 @@ public class eventoupload : MonoBehaviour {
 		var prendas = new ParseObject ("eventos");
 
 
-		prendas ["fecha_evento"] = System.DateTime.Parse(fecha) ;
+		prendas ["fecha_evento"] = System.DateTime.Parse(fecha, System.Globalization.CultureInfo.InvariantCulture) ;
 			prendas ["nombre_evento"] = nombreEvento.text;
 			prendas ["link_descarga"] = linkdescarga.text;
 

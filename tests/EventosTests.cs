@@ -55,6 +55,7 @@ public class EventosTests : Escenario
 		e.plusday(); Assert.Equal(1, e.dia);
 		e.minusmes(); Assert.Equal(12, e.mes);
 		e.plusmes(); Assert.Equal(1, e.mes);
+		e.minusday(); e.plusmes(); e.plusday(); Assert.Equal(1, e.dia); e.minusmes();
 		e.minusyear(); Assert.Equal(2018, e.ano);
 		e.plusyear(); e.plusmes(); e.plusmes(); e.minusday(); e.minusday();
 		Escena.Frame();
@@ -66,8 +67,10 @@ public class EventosTests : Escenario
 		e.callupload();
 		Assert.Equal("el campo link de descargano puede estar vacio", e.texto.text);
 		e.linkdescarga.text = "http://127.0.0.1/docs.pdf";
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("es-ES");
 		e.callupload();
 		Esperar(() => Listados().Length == 1);
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 
 		var fila = Filas("eventos", "nombre_evento", "Congreso").Single();
 		Assert.Equal(new DateTime(2019, 3, 30), fila["fecha_evento"]);
