@@ -113,8 +113,9 @@ public class retrieveexpositor : MonoBehaviour {
 
 
 		Debug.Log ("buscando");
-		// No limit or order is set, so the backend's default result count and order apply.
-		var query = from desc in ParseObject.GetQuery (eventoctual).WhereExists("nombre_expositor")
+		// No order is set, so the backend's default order applies; at most as many rows as the
+		// arrays hold.
+		var query = from desc in ParseObject.GetQuery (eventoctual).WhereExists("nombre_expositor").Limit (nombrescadena.Length)
 
 
 			select desc;
@@ -133,9 +134,8 @@ public class retrieveexpositor : MonoBehaviour {
 					string resultadoevento =  k["nombre_expositor"].ToString();
 					string linkevento =  k["titulo_expositor"].ToString();
 					string nombreevento = k["contenido_expositor"].ToString();
-					// Every speaker must have an "imagencurriculo" file; a null file makes the Url
-					// read throw and stops loading.
-					ParseFile imagenp = k.Get<ParseFile>("imagencurriculo");
+					// A speaker without an "imagencurriculo" file is listed with an empty photo URL.
+					ParseFile imagenp = k.ContainsKey("imagencurriculo") ? k.Get<ParseFile>("imagencurriculo") : null;
 
 					string idevento = k.ObjectId.ToString();
 
@@ -146,7 +146,7 @@ public class retrieveexpositor : MonoBehaviour {
 					Debug.Log ("registrado");
 
 					// The absolute URL is kept so that each button can download its photo later.
-					urlparsefile [indice] = imagenp.Url.AbsoluteUri;
+					urlparsefile [indice] = imagenp != null ? imagenp.Url.AbsoluteUri : string.Empty;
 					nombrescadena[indice] = resultadoevento;
 					scorecadena[indice] = nombreevento;
 					minutos[indice] = linkevento;

@@ -140,6 +140,14 @@ public class ExpositoresTests : Escenario
 		fila.borrando();
 		Esperar(() => Filas().Length == 1);
 		Assert.Equal("Dr. Ruiz", Filas()[0].nombre);
+
+		Fila(PlayerPrefs.GetString("evento"), ("nombre_expositor", "Dr. Paz"), ("titulo_expositor", "Dr."), ("contenido_expositor", "Neurologo"));
+		lista.reset();
+		Esperar(() => Filas().Length == 2);
+		Assert.Equal("", Filas().Single(f => f.nombre == "Dr. Paz").urlimagen);
+		lista.nombrescadena = new string[1]; lista.scorecadena = new string[1]; lista.minutos = new string[1]; lista.ids = new string[1]; lista.urlparsefile = new string[1];
+		lista.reset();
+		Esperar(() => Filas().Length == 1);
 	}
 
 	[Fact]
