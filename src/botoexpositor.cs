@@ -79,9 +79,13 @@ public class botoexpositor : MonoBehaviour
         Debug.Log("imagen descargada");
 
 
-        imagenperfil = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100f);
+        // A failed download, an empty URL among them, keeps the photo shown.
+        if (string.IsNullOrEmpty(www.error))
+        {
+            imagenperfil = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100f);
 
-        imagendoctor.sprite = imagenperfil;
+            imagendoctor.sprite = imagenperfil;
+        }
 
         Debug.Log("sprite creado");
 

@@ -62,7 +62,11 @@ public class detalles : MonoBehaviour
         yield return www;
         Debug.Log("imagen descargada");
 
-        foto = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100f);
+        // A failed download, an empty URL among them, keeps the photo shown.
+        if (string.IsNullOrEmpty(www.error))
+        {
+            foto = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100f);
+        }
         Debug.Log("sprite creado");
 
     }

@@ -87,6 +87,9 @@ namespace UnityEngine
 
 		public bool isDone { get { return descarga.IsCompleted; } }
 
+		/// Null when the download succeeded.
+		public string error { get { return descarga.IsFaulted ? descarga.Exception.InnerException.Message : null; } }
+
 		/// The downloaded image; a failed download leaves a blank 2x2 texture.
 		public Texture2D texture
 		{
