@@ -59,7 +59,7 @@ public class agendatexto : MonoBehaviour {
 			ParseQuery<ParseObject> query = ParseObject.GetQuery (PlayerPrefs.GetString ("evento"));
 			query.GetAsync (objectid).ContinueWith (t => {
 			if(t.IsFaulted){
-
+				Debug.Log ("no se ha podido borrar el objeto");
 				borrado = true;
 			}else{
 

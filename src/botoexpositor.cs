@@ -124,6 +124,7 @@ public class botoexpositor : MonoBehaviour
 
             if (t.IsFaulted)
             {
+                Debug.Log("no se ha podido borrar el objeto");
                 borrado = true;
 
             }
