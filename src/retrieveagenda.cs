@@ -167,8 +167,9 @@ public class retrieveagenda : MonoBehaviour {
 					{
 						
 					string resultadoevento =  k["hora_agenda"].ToString();
-					string linkevento =  k["min_agenda"].ToString();
-					string nombreevento = k["accion_agenda"].ToString();
+					// A row without minutes or action is shown at :00 with no text.
+					string linkevento =  k.ContainsKey("min_agenda") ? k["min_agenda"].ToString() : "0";
+					string nombreevento = k.ContainsKey("accion_agenda") ? k["accion_agenda"].ToString() : string.Empty;
 					string idevento = k.ObjectId.ToString();
 
 					Debug.Log (nombreevento);

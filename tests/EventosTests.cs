@@ -146,6 +146,10 @@ public class EventosTests : Escenario
 		Esperar(() => filas().Length == 3);
 		Assert.Equal("Registro", filas()[0].strin1);
 		Assert.Equal(3, ParseObject.GetQuery(PlayerPrefs.GetString("evento")).FindAsync().Result.Count());
+		Fila(PlayerPrefs.GetString("evento"), ("hora_agenda", 8));
+		lista.reset();
+		Esperar(() => filas().Length == 4);
+		Assert.Equal(("", "8 :00 am"), (filas()[0].strin1, filas()[0].strin2));
 	}
 
 	[Fact]
