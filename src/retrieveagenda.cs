@@ -120,15 +120,15 @@ public class retrieveagenda : MonoBehaviour {
 				minutos [i] = "09";
 				}
 
-			// Noon and later are shown in 12-hour form, e.g. 14 and 05 give "2:05 pm", 12 gives
-			// "12:05 pm".
+			// Shown in 12-hour form, e.g. 14 and 05 give "2:05 pm", 12 gives "12:05 pm" and 0 gives
+			// "12:05 am".
 			if (int.Parse (scorecadena [i]) >= 12) {
 				int w = (int.Parse (scorecadena [i]) + 11) % 12 + 1;
 					newPrefab.GetComponent<agendatexto> ().strin2 = w + ":" + minutos [i] + " pm";
 					newPrefab.GetComponent<agendatexto> ().strin1 = nombrescadena [i];
 					newPrefab.GetComponent<agendatexto> ().objectid = ids [i];
 			} else {
-					newPrefab.GetComponent<agendatexto> ().strin2 = scorecadena [i] + " :" + minutos [i] + " am";
+					newPrefab.GetComponent<agendatexto> ().strin2 = (int.Parse (scorecadena [i]) + 11) % 12 + 1 + ":" + minutos [i] + " am";
 					newPrefab.GetComponent<agendatexto> ().strin1 = nombrescadena [i];
 					newPrefab.GetComponent<agendatexto> ().objectid = ids [i];
 			}

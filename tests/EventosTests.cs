@@ -139,7 +139,7 @@ public class EventosTests : Escenario
 			Esperar(() => !a.presionado && filas().Length > 0 && filas().Any(f => f.strin1 == titulo));
 		}
 		Assert.Equal(new[] { "Cafe", "Registro", "Almuerzo", "Apertura" }, filas().Select(f => f.strin1));
-		Assert.Equal(new[] { "9 :05 am", "9 :30 am", "12:15 pm", "2:05 pm" }, filas().Select(f => f.strin2));
+		Assert.Equal(new[] { "9:05 am", "9:30 am", "12:15 pm", "2:05 pm" }, filas().Select(f => f.strin2));
 		Assert.True(a.canvascontrolador.GetComponent<canvascontroller>().canvas[2].activeSelf);
 
 		filas()[0].borrando();
@@ -149,7 +149,7 @@ public class EventosTests : Escenario
 		Fila(PlayerPrefs.GetString("evento"), ("hora_agenda", 8));
 		lista.reset();
 		Esperar(() => filas().Length == 4);
-		Assert.Equal(("", "8 :00 am"), (filas()[0].strin1, filas()[0].strin2));
+		Assert.Equal(("", "8:00 am"), (filas()[0].strin1, filas()[0].strin2));
 	}
 
 	[Fact]
