@@ -56,13 +56,14 @@ public class RAMDON : MonoBehaviour {
 			yield return null;
 		}
 		// Scales the count by number/10 to get an index below count. Example: count 7, number 9
-		// gives 63/10 = 6.3, so index 6. A count of 0 gives index 0, which the lookup in view
-		// cannot find.
+		// gives 63/10 = 6.3, so index 6. With a count of 0 there is no item, and nothing is looked up.
 		numero = count * number;
 		x = numero/10f;
 		y = (int)x;
 		print (y);
-		StartCoroutine(view());
+		if (count > 0) {
+			StartCoroutine(view());
+		}
 	}
 
 	public void calling() {

@@ -186,5 +186,9 @@ public class ExpositoresTests : Escenario
 		r.calling();
 		Esperar(() => r.cubo.GetComponent<Renderer>().material.mainTexture != null);
 		Assert.Contains(r.cubo.GetComponent<Renderer>().material.mainTexture.width, new[] { 3, 5, 7 });
+		var textura = r.cubo.GetComponent<Renderer>().material.mainTexture;
+		r.categoria = Unico("vacia");
+		r.calling();
+		Assert.False(Escena.Hasta(() => r.cubo.GetComponent<Renderer>().material.mainTexture != textura, 1000));
 	}
 }
