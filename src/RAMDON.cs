@@ -43,12 +43,11 @@ public class RAMDON : MonoBehaviour {
 	public IEnumerator ramdomize() {
 		number = UnityEngine.Random.Range (1,10);
 		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria",categoria).WhereEqualTo("tipo",tipo);;
-		// If the count query fails, t.Result throws inside the continuation, and count keeps its
-		// old value.
+		// If the count query fails, count is 0, so nothing is looked up.
 		Task querytask = query.CountAsync().ContinueWith(t =>
 			{
 
-					count = t.Result;
+					count = t.IsFaulted ? 0 : t.Result;
 				print (count);
 				
 			});
