@@ -103,6 +103,10 @@ public class RAMDON : MonoBehaviour {
 		while (consulta.IsCompleted == false) {
 			yield return null;
 		}
+		// A failed fetch leaves the cube's texture as it is.
+		if (consulta.IsFaulted) {
+			yield break;
+		}
 
 
 		// The 2x2 size is a placeholder; LoadImage replaces it with the real image size.
