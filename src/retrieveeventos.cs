@@ -71,7 +71,8 @@ public class retrieveeventos : MonoBehaviour {
 
 
 		Debug.Log ("buscando");
-		var query = from desc in ParseObject.GetQuery ("eventos").WhereExists("nombre_evento").OrderBy ("fecha_evento")
+		// The earliest events, as many as the arrays hold.
+		var query = from desc in ParseObject.GetQuery ("eventos").WhereExists("nombre_evento").OrderBy ("fecha_evento").Limit (nombrescadena.Length)
 
 
 		

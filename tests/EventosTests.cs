@@ -84,8 +84,10 @@ public class EventosTests : Escenario
 	{
 		Vaciar("eventos");
 		Fila("eventos", ("nombre_evento", "evento1"), ("link_descarga", "http://127.0.0.1/agenda.pdf"), ("fecha_evento", DateTime.Today));
+		Fila("eventos", ("nombre_evento", "evento2"), ("link_descarga", "http://127.0.0.1/otro.pdf"), ("fecha_evento", DateTime.Today.AddDays(1)));
 		var pantallas = Pantallas();
-		Lista();
+		var lista = Lista();
+		lista.nombrescadena = new string[1]; lista.urldescargas = new string[1];
 		var docs = Nuevo<downloaddocs>();
 		var doc = Nuevo<documentacion>();
 		doc.link = "http://127.0.0.1/manual.pdf";
