@@ -5,6 +5,7 @@
 // the frames is the main thread.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -27,7 +28,7 @@ namespace UnityEngine
 		/// As Unity's: a task continuation scheduled on it runs on the main thread, in the next frame.
 		sealed class ContextoPrincipal : SynchronizationContext
 		{
-			internal readonly System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)> cola = new System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)>();
+			internal readonly ConcurrentQueue<(SendOrPostCallback, object)> cola = new ConcurrentQueue<(SendOrPostCallback, object)>();
 			public override void Post(SendOrPostCallback d, object state) { cola.Enqueue((d, state)); }
 		}
 
@@ -37,6 +38,7 @@ namespace UnityEngine
 			if (principal != null && Thread.CurrentThread != principal)
 				throw new InvalidOperationException(miembro + " can only be called from the main thread.");
 		}
+
 		public static float tiempo { get; private set; }
 
 		internal static void Agregar(GameObject g) { lock (objetos) objetos.Add(g); }
