@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Parse;
-
 /// <summary>
 /// One agenda row: displays its two strings and can delete its own record, then reload the agenda.
 /// </summary>

@@ -1,12 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using Parse;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-
-using Parse;
 
 /// <summary>
 /// Form that sends an attendee's question to the "D683rYqkkD" class, tagged with the name, code and

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Parse;
-
 /// <summary>
 /// Hides the GameObject this is attached to, for use from a close button.
 /// </summary>

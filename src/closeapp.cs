@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Parse;
-
 /// <summary>
 /// Quits the application; the call has no effect in the editor.
 /// </summary>

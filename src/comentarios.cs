@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Parse;
-
 /// <summary>
 /// Mirrors the public strings into their Text fields every frame, so setting the strings is enough
 /// to update the display.

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Parse;
-
 /// <summary>
 /// Opens the configured link in the system browser or handler.
 /// </summary>

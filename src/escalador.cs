@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Parse;
-
 /// <summary>
 /// Forces a scale of 1 every frame, undoing any scale change made by reparenting under a layout.
 /// </summary>

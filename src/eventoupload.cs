@@ -1,12 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using Parse;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-
-using Parse;
 
 /// <summary>
 /// Form for creating an event with a name, a date picked with plus and minus buttons, and a

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Parse;
-
 /// <summary>
 /// Shows the per-group average scores computed by retrieve, refreshed every frame.
 /// </summary>

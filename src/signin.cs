@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Parse;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 
 public class signin : MonoBehaviour {
