@@ -124,7 +124,7 @@ public class EmailUnity : MonoBehaviour
         smtpServer.Port = SmtpPort;
 
         // This is who has access to the email account
-        smtpServer.Credentials = new NetworkCredential(SenderEmail, SenderPassword) as ICredentialsByHost;
+        smtpServer.Credentials = new NetworkCredential(SenderEmail, SenderPassword);
 
         smtpServer.EnableSsl = true;
 

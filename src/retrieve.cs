@@ -143,7 +143,7 @@ public class retrieve : MonoBehaviour {
 		indicecardio = indicedoa = indiceneuro = indiceole = indiceurogyn = indiceadministrador = 0;
 		promedio = promediocardio = promediodoa = promediocneuro = promedioole = promediourogyn = promedioadministrador = 0;
 		for (int i = 0; i < indice; i++) {
-			GameObject newPrefab = Instantiate (prefab) as GameObject;
+			GameObject newPrefab = Instantiate (prefab);
 			newPrefab.transform.parent = padre;
 			// Scores arrive as text; anything that is not an integer makes int.Parse throw and
 			// stops the build.
@@ -157,19 +157,19 @@ public class retrieve : MonoBehaviour {
 			if (grupocadena [i] == "CARDIO-GASTRO") {
 				sumatoriacardio = sumatoriacardio + int.Parse (scorecadena [i]);
 				indicecardio = indicecardio + 1;
-			} else if (((object)grupocadena [i]).ToString () == "DOA") {
+			} else if (grupocadena [i] == "DOA") {
 				sumatoriadoa = sumatoriadoa + int.Parse (scorecadena [i]);
 				indicedoa = indicedoa + 1;
-			} else if (((object)grupocadena [i]).ToString () == "NEURO") {
+			} else if (grupocadena [i] == "NEURO") {
 				sumatorianeuro = sumatorianeuro + int.Parse (scorecadena [i]);
 				indiceneuro = indiceneuro + 1;
-			} else if (((object)grupocadena [i]).ToString () == "OLE") {
+			} else if (grupocadena [i] == "OLE") {
 				sumatoriaole = sumatoriaole + int.Parse (scorecadena [i]);
 				indiceole = indiceole + 1;
-			} else if (((object)grupocadena [i]).ToString () == "UROGYN") {
+			} else if (grupocadena [i] == "UROGYN") {
 				sumatoriaurogyn = sumatoriaurogyn + int.Parse (scorecadena [i]);
 				indiceurogyn = indiceurogyn + 1;
-			} else if (((object)grupocadena [i]).ToString () == "ADMINISTRADOR") {
+			} else if (grupocadena [i] == "ADMINISTRADOR") {
 				sumatoriaadministrador = sumatoriaadministrador + int.Parse (scorecadena [i]);
 				indiceadministrador = indiceadministrador + 1;
 			}
@@ -233,7 +233,7 @@ public class retrieve : MonoBehaviour {
 				
 
 					Debug.Log (resultadoevento);
-					Debug.Log (((object)nombreevento).ToString ());
+					Debug.Log (nombreevento);
 				
 
 					Debug.Log ("guardando en array");
@@ -241,7 +241,7 @@ public class retrieve : MonoBehaviour {
 					nombrescadena[indice] = resultadoevento;
 					// Rows are stored from position indice, which the caller must reset to 0
 					// beforehand.
-					scorecadena[indice] = ((object)nombreevento).ToString ();
+					scorecadena[indice] = nombreevento;
 					grupocadena [indice] = linkevento;
 
 
@@ -283,13 +283,13 @@ public class retrieve : MonoBehaviour {
 
 
 					Debug.Log (resultadoevento);
-					Debug.Log (((object)nombreevento).ToString ());
+					Debug.Log (nombreevento);
 
 
 					Debug.Log ("guardando en array");
 
 					nombrescadena[indice] = resultadoevento;
-					scorecadena[indice] = ((object)nombreevento).ToString ();
+					scorecadena[indice] = nombreevento;
 					grupocadena [indice] = linkevento;
 
 

@@ -85,7 +85,7 @@ public class retrieveagenda : MonoBehaviour {
 
 	public void construyendo(){
 		for (int i = 0; i < indice; i++) {
-			GameObject newPrefab = Instantiate (prefab) as GameObject;
+			GameObject newPrefab = Instantiate (prefab);
 			newPrefab.transform.parent = padre;
 				// Pads minutes 0 through 9 to two digits, e.g. "5" becomes "05"; other values are
 				// left unchanged.
@@ -170,7 +170,7 @@ public class retrieveagenda : MonoBehaviour {
 					// A row without minutes or action is shown at :00 with no text.
 					string linkevento =  k.ContainsKey("min_agenda") ? k["min_agenda"].ToString() : "0";
 					string nombreevento = k.ContainsKey("accion_agenda") ? k["accion_agenda"].ToString() : string.Empty;
-					string idevento = k.ObjectId.ToString();
+					string idevento = k.ObjectId;
 
 					Debug.Log (nombreevento);
 					Debug.Log (resultadoevento);

@@ -58,7 +58,7 @@ public class retrieveeventos : MonoBehaviour {
 
 	public void construyendo(){
 		for (int i = 0; i < indice; i++) {
-			GameObject newPrefab = Instantiate (prefab) as GameObject;
+			GameObject newPrefab = Instantiate (prefab);
 			newPrefab.transform.parent = padre;
 			newPrefab.GetComponent<botoneventos> ().texto = nombrescadena [i];
 			newPrefab.GetComponent<botoneventos> ().linkurl = urldescargas [i];

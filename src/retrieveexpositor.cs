@@ -88,7 +88,7 @@ public class retrieveexpositor : MonoBehaviour {
 
 	public void construyendo(){
 		for (int i = 0; i < indice; i++) {
-			GameObject newPrefab = Instantiate (prefab) as GameObject;
+			GameObject newPrefab = Instantiate (prefab);
 			newPrefab.transform.parent = padre;
 			newPrefab.GetComponent<botoexpositor> ().nombre = nombrescadena [i];
 			newPrefab.GetComponent<botoexpositor> ().titulo = minutos [i];
@@ -137,7 +137,7 @@ public class retrieveexpositor : MonoBehaviour {
 					// A speaker without an "imagencurriculo" file is listed with an empty photo URL.
 					ParseFile imagenp = k.ContainsKey("imagencurriculo") ? k.Get<ParseFile>("imagencurriculo") : null;
 
-					string idevento = k.ObjectId.ToString();
+					string idevento = k.ObjectId;
 
 					Debug.Log (nombreevento);
 					Debug.Log (resultadoevento);

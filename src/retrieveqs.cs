@@ -74,7 +74,7 @@ public class retrieveqs : MonoBehaviour {
 
 	public void construyendo(){
 		for (int i = 0; i < indice; i++) {
-			GameObject newPrefab = Instantiate (prefab) as GameObject;
+			GameObject newPrefab = Instantiate (prefab);
 			newPrefab.transform.parent = padre;
 			// The button's nombrepregunta gets the sender's name and texto gets the question text,
 			// taken from the swapped arrays.
