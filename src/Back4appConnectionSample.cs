@@ -131,15 +131,13 @@ public class Back4appConnectionSample : MonoBehaviour
     public void sincronizar(ParseObject objeto, string celda, int puntuacion)
     {
 
-        var namePromise = objeto.SaveAsync();
-
-        namePromise.ContinueWith(t =>
+        objeto.SaveAsync().ContinueWith(t =>
         {
             //scoreあぷだて
             objeto[celda] = puntuacion;
 
 
-            var nicknameRetrievalTask = objeto.SaveAsync();
+            objeto.SaveAsync();
 
         });
 
@@ -153,10 +151,7 @@ public class Back4appConnectionSample : MonoBehaviour
         Debug.Log("sincronizar2");
 
 
-        var namePromise = objeto.SaveAsync();
-
-
-        namePromise.ContinueWith(t =>
+        objeto.SaveAsync().ContinueWith(t =>
         {
             //scoreあぷだて
             objeto["trivia1"] = trivia1;
@@ -166,19 +161,19 @@ public class Back4appConnectionSample : MonoBehaviour
 
 
 
-            var nicknameRetrievalTask = objeto.SaveAsync();
+            var saveTask = objeto.SaveAsync();
 
             Debug.Log("ejecutado");
 
             // Busy-waits on the continuation thread until the second save finishes.
-            while (!nicknameRetrievalTask.IsCompleted)
+            while (!saveTask.IsCompleted)
             {
             }
 
             // Both outcomes only set flags; the next Update reopens the screen.
-            if (nicknameRetrievalTask.IsFaulted || nicknameRetrievalTask.IsCanceled)
+            if (saveTask.IsFaulted || saveTask.IsCanceled)
             {
-                foreach (var e in nicknameRetrievalTask.Exception.InnerExceptions)
+                foreach (var e in saveTask.Exception.InnerExceptions)
                 {
                     ParseException error = (ParseException)e;
                     Debug.Log("parselogin: error message " + error.Message);
@@ -222,7 +217,7 @@ public class Back4appConnectionSample : MonoBehaviour
         gameScore["playerName"] = "jugador prueba";
 
         // Save to Back4app Cloud
-        var saveTask = gameScore.SaveAsync();
+        gameScore.SaveAsync();
 
     }
 }

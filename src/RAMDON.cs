@@ -42,7 +42,7 @@ public class RAMDON : MonoBehaviour {
 
 	public IEnumerator ramdomize() {
 		number = UnityEngine.Random.Range (1,10);
-		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria",categoria).WhereEqualTo("tipo",tipo);;
+		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria",categoria).WhereEqualTo("tipo",tipo);
 		// If the count query fails, count is 0, so nothing is looked up.
 		Task querytask = query.CountAsync().ContinueWith(t =>
 			{
@@ -73,15 +73,11 @@ public class RAMDON : MonoBehaviour {
 		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria",categoria).WhereEqualTo("tipo",tipo);
 		Task check = query.FindAsync().ContinueWith(t =>
 			{
-				System.Collections.Generic.IEnumerable<ParseObject> data = t.Result;
-				System.Collections.Generic.List<ParseObject> arr = new System.Collections.Generic.List<ParseObject>();
-				foreach(ParseObject dats in data) {
-					arr = data.ToList();
-				}
+				System.Collections.Generic.List<ParseObject> prendas = t.Result.ToList();
 
 				// Runs off the main thread, and the coroutine waits for it before reading the
 				// image bytes.
-				id = arr[y].ObjectId;
+				id = prendas[y].ObjectId;
 
 			});
 		while (check.IsCompleted == false) {
@@ -95,8 +91,7 @@ public class RAMDON : MonoBehaviour {
 
 		Task consulta= query.GetAsync(id).ContinueWith(t=> {
 
-			ParseObject object6 = t.Result;
-			dato = object6.Get<byte[]>("prendaimagenbyte");
+			dato = t.Result.Get<byte[]>("prendaimagenbyte");
 				
 	});
 

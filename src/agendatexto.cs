@@ -61,15 +61,13 @@ public class agendatexto : MonoBehaviour {
 				borrado = true;
 			}else{
 
-					ParseObject post = t.Result;
 					// Waits for the delete to finish before reading its status.
-					var saveTask = post.DeleteAsync ();
-					while (!saveTask.IsCompleted) {
+					var deleteTask = t.Result.DeleteAsync ();
+					while (!deleteTask.IsCompleted) {
 					}
 
-					if (saveTask.IsFaulted || saveTask.IsCanceled) {
-						foreach (var e in saveTask.Exception.InnerExceptions) {
-							ParseException error = (ParseException)e; 
+					if (deleteTask.IsFaulted || deleteTask.IsCanceled) {
+						foreach (var e in deleteTask.Exception.InnerExceptions) {
 							Debug.Log ("no se ha podido borrar el objeto"); 
 							borrado = true;
 

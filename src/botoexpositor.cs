@@ -131,10 +131,8 @@ public class botoexpositor : MonoBehaviour
             else
             {
 
-                ParseObject obj = t.Result;
-
                 // Waits for the delete to finish before reading its status.
-                var deleteTask = obj.DeleteAsync();
+                var deleteTask = t.Result.DeleteAsync();
                 while (!deleteTask.IsCompleted)
                 {
                 }
@@ -143,7 +141,6 @@ public class botoexpositor : MonoBehaviour
                 {
                     foreach (var e in deleteTask.Exception.InnerExceptions)
                     {
-                        ParseException error = (ParseException)e;
                         Debug.Log("no se ha podido borrar el objeto");
                         borrado = true;
                     }

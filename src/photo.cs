@@ -181,7 +181,6 @@ public class photo : MonoBehaviour {
 
 	private IEnumerator uploadingobject() 
 	{
-		string eventoactual = PlayerPrefs.GetString ("evento");
 		ParseObject prendas = new ParseObject(eventoquery);
 		prendas["nombre_expositor"] = this.nombre.text;
 		prendas["titulo_expositor"] = titulo.text;
@@ -225,7 +224,7 @@ public class photo : MonoBehaviour {
 	/// text can be shown, so the check below reads the count from an earlier call, not this one.
 	/// </summary>
 	public void revisar() {
-		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria","evento").WhereEqualTo("tipo","superior");;
+		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria","evento").WhereEqualTo("tipo","superior");
 		query.CountAsync().ContinueWith(t =>
 			{
 				if (t.IsFaulted){
@@ -250,7 +249,7 @@ public class photo : MonoBehaviour {
 
 
 	public void consulta() {
-		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria","evento").WhereEqualTo("tipo","superior");;
+		ParseQuery<ParseObject> query =ParseObject.GetQuery("prendas").WhereEqualTo("categoria","evento").WhereEqualTo("tipo","superior");
 		query.CountAsync().ContinueWith(t =>
 	    {
 		if (t.IsFaulted){
@@ -299,8 +298,6 @@ public class photo : MonoBehaviour {
 
     private IEnumerator uploadingobjectpdf()
     {
-		string eventoactual = PlayerPrefs.GetString ("evento");
-        
         ParseObject prendas = new ParseObject(eventoquery);
         prendas["nombre_doc"] = this.nombre.text;
         prendas["documento"] = archivo;

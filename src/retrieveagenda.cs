@@ -138,8 +138,6 @@ public class retrieveagenda : MonoBehaviour {
 
 	public void recibiendo(){
 
-		string evento = PlayerPrefs.GetString ("evento");
-
 		loading.SetActive (true);
 
 

@@ -104,8 +104,6 @@ public class retrieveexpositor : MonoBehaviour {
 
 	public void recibiendo(){
 
-		string evento = PlayerPrefs.GetString ("evento");
-
 		loading.SetActive (true);
 
 
