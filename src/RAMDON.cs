@@ -19,8 +19,8 @@ public class RAMDON : MonoBehaviour {
 	public System.Collections.IList armor;
 	public float numero;
 	public int number;
-	float x;
-	int y;
+	float posicion;
+	int indice;
 	public GameObject cubo;
 	public byte[] dato;
 	// Use this for initialization
@@ -57,9 +57,9 @@ public class RAMDON : MonoBehaviour {
 		// Scales the count by number/10 to get an index below count. Example: count 7, number 9
 		// gives 63/10 = 6.3, so index 6. With a count of 0 there is no item, and nothing is looked up.
 		numero = count * number;
-		x = numero/10f;
-		y = (int)x;
-		print (y);
+		posicion = numero/10f;
+		indice = (int)posicion;
+		print (indice);
 		if (count > 0) {
 			StartCoroutine(view());
 		}
@@ -77,7 +77,7 @@ public class RAMDON : MonoBehaviour {
 
 				// Runs off the main thread, and the coroutine waits for it before reading the
 				// image bytes.
-				id = prendas[y].ObjectId;
+				id = prendas[indice].ObjectId;
 
 			});
 		while (check.IsCompleted == false) {

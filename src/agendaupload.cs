@@ -154,18 +154,18 @@ public class agendaupload : MonoBehaviour
         texto.text = "guardando por favor espere..";
 
         //Create an object
-        var prendas = new ParseObject(eventoquery);
+        var bloque = new ParseObject(eventoquery);
 
         //Set some keys which can be a number, bool, string or Dictionary
 
-        prendas["hora_agenda"] = hora;
-        prendas["min_agenda"] = minuto;
-        prendas["accion_agenda"] = nombredelbloque.text;
+        bloque["hora_agenda"] = hora;
+        bloque["min_agenda"] = minuto;
+        bloque["accion_agenda"] = nombredelbloque.text;
        
         
 
         //Save the object to Parse
-        Task saveTask = prendas.SaveAsync();
+        Task saveTask = bloque.SaveAsync();
 
         Debug.Log("ejecutado");
 

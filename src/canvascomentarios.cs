@@ -85,24 +85,24 @@ public class canvascomentarios : MonoBehaviour
         texto.text = "Guardando por favor espere..";
 
         //Create an object
-        var prendas = new ParseObject("D683rYqkkD");
+        var comentario = new ParseObject("D683rYqkkD");
 
         //Set some keys which can be a number, bool, string or Dictionary
                             
                     
-        prendas["nombre_comentario"] = nombre;
+        comentario["nombre_comentario"] = nombre;
 
-        prendas["codigo_comentario"] = codigo;
+        comentario["codigo_comentario"] = codigo;
 
-        prendas["email_comentario"] = email;
+        comentario["email_comentario"] = email;
 
-        prendas["comentario"] = preguntainput.text;
+        comentario["comentario"] = preguntainput.text;
 
 
 
 
         //Save the object to Parse
-        Task saveTask = prendas.SaveAsync();
+        Task saveTask = comentario.SaveAsync();
 
         Debug.Log("ejecutado");
 

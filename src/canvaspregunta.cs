@@ -81,16 +81,16 @@ public class canvaspregunta : MonoBehaviour {
 
 		texto.text = "Guardando por favor espere..";
 
-		var prendas = new ParseObject ("D683rYqkkD");
+		var pregunta = new ParseObject ("D683rYqkkD");
 
 
-			prendas ["nombre_pregunta"] = nombre;
-			prendas ["codigo_pregunta"] = codigo;
-			prendas ["email_pregunta"] = email;
-			prendas ["pregunta_pregunta"] = preguntainput.text;
+			pregunta ["nombre_pregunta"] = nombre;
+			pregunta ["codigo_pregunta"] = codigo;
+			pregunta ["email_pregunta"] = email;
+			pregunta ["pregunta_pregunta"] = preguntainput.text;
 
 
-		var saveTask = prendas.SaveAsync ();
+		var saveTask = pregunta.SaveAsync ();
 
 		Debug.Log ("ejecutado");
 

@@ -171,14 +171,14 @@ public class eventoupload : MonoBehaviour {
 
 		texto.text = "guardando por favor espere..";
 
-		var prendas = new ParseObject ("eventos");
+		var evento = new ParseObject ("eventos");
 
 
-		prendas ["fecha_evento"] = System.DateTime.Parse(fecha, System.Globalization.CultureInfo.InvariantCulture) ;
-			prendas ["nombre_evento"] = nombreEvento.text;
-			prendas ["link_descarga"] = linkdescarga.text;
+		evento ["fecha_evento"] = System.DateTime.Parse(fecha, System.Globalization.CultureInfo.InvariantCulture) ;
+			evento ["nombre_evento"] = nombreEvento.text;
+			evento ["link_descarga"] = linkdescarga.text;
 
-		var saveTask = prendas.SaveAsync ();
+		var saveTask = evento.SaveAsync ();
 
 		Debug.Log ("ejecutado");
 

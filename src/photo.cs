@@ -181,13 +181,13 @@ public class photo : MonoBehaviour {
 
 	private IEnumerator uploadingobject() 
 	{
-		ParseObject prendas = new ParseObject(eventoquery);
-		prendas["nombre_expositor"] = this.nombre.text;
-		prendas["titulo_expositor"] = titulo.text;
-		prendas["contenido_expositor"] = contenido.text;
-		prendas["imagencurriculo"] = archivo;
+		ParseObject expositor = new ParseObject(eventoquery);
+		expositor["nombre_expositor"] = this.nombre.text;
+		expositor["titulo_expositor"] = titulo.text;
+		expositor["contenido_expositor"] = contenido.text;
+		expositor["imagencurriculo"] = archivo;
 
-		Task saveTask=prendas.SaveAsync();
+		Task saveTask=expositor.SaveAsync();
 		Debug.Log("ejecutado");
 		while (saveTask.IsCompleted==false) {
 			yield return null;
@@ -298,11 +298,11 @@ public class photo : MonoBehaviour {
 
     private IEnumerator uploadingobjectpdf()
     {
-        ParseObject prendas = new ParseObject(eventoquery);
-        prendas["nombre_doc"] = this.nombre.text;
-        prendas["documento"] = archivo;
+        ParseObject documento = new ParseObject(eventoquery);
+        documento["nombre_doc"] = this.nombre.text;
+        documento["documento"] = archivo;
 
-        Task saveTask = prendas.SaveAsync();
+        Task saveTask = documento.SaveAsync();
         Debug.Log("ejecutado");
         while (saveTask.IsCompleted == false)
         {

@@ -226,23 +226,23 @@ public class retrieve : MonoBehaviour {
 					IEnumerable<ParseObject> objetos  = t.Result;
 					foreach (ParseObject k in objetos)
 					{
-					string resultadoevento =  k["playerName"].ToString();
-					string nombreevento = k[nombretrivia].ToString();
+					string nombrejugador =  k["playerName"].ToString();
+					string puntos = k[nombretrivia].ToString();
 					// A row without grupo counts only toward the total.
-					string linkevento =  k.ContainsKey("grupo") ? k["grupo"].ToString() : string.Empty;
+					string grupojugador =  k.ContainsKey("grupo") ? k["grupo"].ToString() : string.Empty;
 				
 
-					Debug.Log (resultadoevento);
-					Debug.Log (nombreevento);
+					Debug.Log (nombrejugador);
+					Debug.Log (puntos);
 				
 
 					Debug.Log ("guardando en array");
 
-					nombrescadena[indice] = resultadoevento;
+					nombrescadena[indice] = nombrejugador;
 					// Rows are stored from position indice, which the caller must reset to 0
 					// beforehand.
-					scorecadena[indice] = nombreevento;
-					grupocadena [indice] = linkevento;
+					scorecadena[indice] = puntos;
+					grupocadena [indice] = grupojugador;
 
 
 						indice++;
@@ -277,20 +277,20 @@ public class retrieve : MonoBehaviour {
 				IEnumerable<ParseObject> objetos  = t.Result;
 				foreach (ParseObject k in objetos)
 				{
-					string resultadoevento =  k["playerName"].ToString();
-					string nombreevento = k[nombretrivia].ToString();
-					string linkevento =  k["grupo"].ToString();
+					string nombrejugador =  k["playerName"].ToString();
+					string puntos = k[nombretrivia].ToString();
+					string grupojugador =  k["grupo"].ToString();
 
 
-					Debug.Log (resultadoevento);
-					Debug.Log (nombreevento);
+					Debug.Log (nombrejugador);
+					Debug.Log (puntos);
 
 
 					Debug.Log ("guardando en array");
 
-					nombrescadena[indice] = resultadoevento;
-					scorecadena[indice] = nombreevento;
-					grupocadena [indice] = linkevento;
+					nombrescadena[indice] = nombrejugador;
+					scorecadena[indice] = puntos;
+					grupocadena [indice] = grupojugador;
 
 
 					indice++;

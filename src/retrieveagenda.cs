@@ -164,23 +164,23 @@ public class retrieveagenda : MonoBehaviour {
 					foreach (ParseObject k in objetos)
 					{
 						
-					string resultadoevento =  k["hora_agenda"].ToString();
+					string hora =  k["hora_agenda"].ToString();
 					// A row without minutes or action is shown at :00 with no text.
-					string linkevento =  k.ContainsKey("min_agenda") ? k["min_agenda"].ToString() : "0";
-					string nombreevento = k.ContainsKey("accion_agenda") ? k["accion_agenda"].ToString() : string.Empty;
-					string idevento = k.ObjectId;
+					string minuto =  k.ContainsKey("min_agenda") ? k["min_agenda"].ToString() : "0";
+					string accion = k.ContainsKey("accion_agenda") ? k["accion_agenda"].ToString() : string.Empty;
+					string idbloque = k.ObjectId;
 
-					Debug.Log (nombreevento);
-					Debug.Log (resultadoevento);
+					Debug.Log (accion);
+					Debug.Log (hora);
 				
 
 					Debug.Log ("registrado");
 
 					// Ten slots is enough because the query is limited to 10 rows.
-					nombrescadena[indice] = nombreevento;
-					scorecadena[indice] = resultadoevento;
-					minutos[indice] = linkevento;
-					ids [indice] = idevento;
+					nombrescadena[indice] = accion;
+					scorecadena[indice] = hora;
+					minutos[indice] = minuto;
+					ids [indice] = idbloque;
 
 						indice++;
 

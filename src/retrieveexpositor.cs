@@ -129,26 +129,26 @@ public class retrieveexpositor : MonoBehaviour {
 				foreach (ParseObject k in objetos)
 				{
 
-					string resultadoevento =  k["nombre_expositor"].ToString();
-					string linkevento =  k["titulo_expositor"].ToString();
-					string nombreevento = k["contenido_expositor"].ToString();
+					string nombreexpositor =  k["nombre_expositor"].ToString();
+					string tituloexpositor =  k["titulo_expositor"].ToString();
+					string contenidoexpositor = k["contenido_expositor"].ToString();
 					// A speaker without an "imagencurriculo" file is listed with an empty photo URL.
 					ParseFile imagenp = k.ContainsKey("imagencurriculo") ? k.Get<ParseFile>("imagencurriculo") : null;
 
-					string idevento = k.ObjectId;
+					string idexpositor = k.ObjectId;
 
-					Debug.Log (nombreevento);
-					Debug.Log (resultadoevento);
+					Debug.Log (contenidoexpositor);
+					Debug.Log (nombreexpositor);
 
 
 					Debug.Log ("registrado");
 
 					// The absolute URL is kept so that each button can download its photo later.
 					urlparsefile [indice] = imagenp != null ? imagenp.Url.AbsoluteUri : string.Empty;
-					nombrescadena[indice] = resultadoevento;
-					scorecadena[indice] = nombreevento;
-					minutos[indice] = linkevento;
-					ids [indice] = idevento;
+					nombrescadena[indice] = nombreexpositor;
+					scorecadena[indice] = contenidoexpositor;
+					minutos[indice] = tituloexpositor;
+					ids [indice] = idexpositor;
 
 					indice++;
 

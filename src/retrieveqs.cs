@@ -109,16 +109,16 @@ public class retrieveqs : MonoBehaviour {
 					{
 						// Each field must exist on every row, because ToString on a missing value
 						// throws and no row after it is stored.
-						string nombreevento = k["nombre_pregunta"].ToString();
-					string resultadoevento =  k["pregunta_pregunta"].ToString();
-					string linkevento =  k["codigo_pregunta"].ToString();
+						string nombre = k["nombre_pregunta"].ToString();
+					string pregunta =  k["pregunta_pregunta"].ToString();
+					string codigo =  k["codigo_pregunta"].ToString();
 			
 
 					// The arrays have a fixed size set in the inspector; the query asks for no more
 					// rows than they hold, the newest.
-					nombrescadena[indice] = resultadoevento;
-					scorecadena[indice] = nombreevento;
-					urldescargas[indice] = linkevento;
+					nombrescadena[indice] = pregunta;
+					scorecadena[indice] = nombre;
+					urldescargas[indice] = codigo;
 
 						indice++;
 

@@ -47,7 +47,7 @@ public class signin : MonoBehaviour {
 	void Update () {
 		if (indice > 0 && !subiendo) {
 			subiendo = true;
-			StartCoroutine(updatingtrivia3(objetoactualizable,nombredetrivia));
+			StartCoroutine(updatingtrivias(objetoactualizable,nombredetrivia));
 			
 		}
 	}
@@ -381,7 +381,7 @@ public class signin : MonoBehaviour {
 		
 	}
 
-	IEnumerator updatingtrivia3 (ParseObject gameScore, string nombretrivia)
+	IEnumerator updatingtrivias (ParseObject gameScore, string nombretrivia)
 	{
 		Debug.Log ("sincronizando");
 		texto.text = ("sincronizando..");
