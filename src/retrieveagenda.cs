@@ -123,8 +123,8 @@ public class retrieveagenda : MonoBehaviour {
 			// Shown in 12-hour form, e.g. 14 and 05 give "2:05 pm", 12 gives "12:05 pm" and 0 gives
 			// "12:05 am".
 			if (int.Parse (scorecadena [i]) >= 12) {
-				int w = (int.Parse (scorecadena [i]) + 11) % 12 + 1;
-					newPrefab.GetComponent<agendatexto> ().strin2 = w + ":" + minutos [i] + " pm";
+				int hora = (int.Parse (scorecadena [i]) + 11) % 12 + 1;
+					newPrefab.GetComponent<agendatexto> ().strin2 = hora + ":" + minutos [i] + " pm";
 					newPrefab.GetComponent<agendatexto> ().strin1 = nombrescadena [i];
 					newPrefab.GetComponent<agendatexto> ().objectid = ids [i];
 			} else {
